@@ -1,0 +1,10 @@
+using System.Threading.Tasks;
+using TELRATEC.Core.Entities;
+
+namespace TELRATEC.Core.Contracts
+{
+    public interface IRegionRepository : IRepository<Region>
+    {
+        Task<ulong> AddRegion(ulong crmOfficeId);
+    }
+}
