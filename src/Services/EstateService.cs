@@ -656,7 +656,7 @@ namespace TELRATEC.Application.Services
                         {
                             foreach (var item in subdetailvalues)
                             {
-                                foreach (var subdetailvaluelanguage in item.Subdetailvaluelanguages)
+                                foreach (var subdetailvaluelanguage in item.Subdetailvaluelanguages.ToList())
                                 {
                                     await this.subdetailvaluelanguageRepository.DeleteAsync(subdetailvaluelanguage);
                                 }
