@@ -38,13 +38,16 @@ namespace Backend.Tests
         [Fact]
         public async Task CreateImportsListedUsersListingsAndRollsBackAFailedOne()
         {
+            var second = Listing(3002, parent: 3001);
+            second.tags.Clear();
+            second.price = null;
             var failing = Listing(3004);
             failing.comments[0].language = null;
             using (var scope = Database.Scope())
             {
                 var service = scope.ServiceProvider.GetRequiredService<IEstateService>();
                 var result = await service.MapAndCreateEstatesByApimoProperties(
-                    new List<ApimoProperty> { Listing(3001), Listing(3002, parent: 3001), Listing(3003, userId: 99), failing }, new List<ulong> { 31, 32 });
+                    new List<ApimoProperty> { Listing(3001), second, Listing(3003, userId: 99), failing }, new List<ulong> { 31, 32 });
 
                 Assert.Equal(new[] { 3001UL, 3002UL }, result.Data.Select(x => x.EstateId));
                 Assert.Equal(3004UL, Assert.Single(result.DataFaild).EstateId);
@@ -54,7 +57,8 @@ namespace Backend.Tests
                 Assert.Equal(("R3001", 301UL, 31UL, 0UL, 2UL, "House 3001", 3), (estate.ReferenceNumber, estate.CrmOfficeId, estate.RepresentativeId, estate.ParentId, estate.PurposeStatusId, estate.Name, estate.DisplayStatusId));
                 Assert.Equal(("B", "150", 2UL, 2UL, 3, 1UL), (estate.EnergyClass, estate.EnergyValue, estate.SubCategoryId, estate.StateId, estate.Fronts, estate.CountryId));
                 Assert.Equal((250000d, "EUR", true, 120d, 400d, "Wavre", "1300"), (estate.Price, estate.Currency, estate.DisplayPrice, estate.Area, estate.GroundArea, estate.City, estate.Zip));
-                Assert.Equal(3001UL, result.Data[1].ParentId);
+                var child = result.Data[1];
+                Assert.Equal((3001UL, 2, null, "", null), (child.ParentId, child.DisplayStatusId, child.Price, child.Currency, child.DisplayPrice));
                 Assert.Equal(result.Data[0].RegionId, result.Data[1].RegionId);
                 var details = estate.Subdetailvalues.ToDictionary(x => x.SubDetailId, x => x.Subdetailvaluelanguages.Single());
                 Assert.Equal(new[] { 1UL, 99UL, 100UL, 107UL, 1003UL }, details.Keys.OrderBy(x => x));
