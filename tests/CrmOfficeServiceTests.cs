@@ -15,7 +15,8 @@ namespace Backend.Tests
             var agencies = new List<ApimoAgency>
             {
                 new ApimoAgency { id = 101, active = true, name = "North", address = "Rue 1", address_more = "Bte 2", city = new ApimoCity { name = "Namur" }, phone = "081", url = "https://north.test", fax = "082", email = "north@test", country = "BE" },
-                new ApimoAgency { id = 102, active = false, name = "South", city = new ApimoCity { name = "Lille" }, country = "FR" }
+                new ApimoAgency { id = 102, active = false, name = "South", city = new ApimoCity { name = "Lille" }, country = "FR" },
+                new ApimoAgency { id = 103, name = "Madrid", city = new ApimoCity { name = "Madrid" }, country = "ES" }
             };
             using (var scope = Database.Scope())
             {
@@ -27,6 +28,8 @@ namespace Backend.Tests
                 Assert.Equal(("081", "https://north.test", "082", "north@test"), (north.Mobile, north.Website, north.Fax, north.Email));
                 Assert.Equal((1UL, 1UL, 7UL), (north.CountryId, north.Country.CountryId, north.CrmId));
                 Assert.Equal((3, 2UL, 2UL), (offices[1].StatusId, offices[1].CountryId, offices[1].Country.CountryId));
+                Assert.Equal(0UL, offices[2].CountryId);
+                Assert.Null(offices[2].Country);
 
                 Assert.Equal(101UL, await service.AddCrmoffice(north));
                 Assert.Equal(102UL, await service.AddCrmoffice(offices[1]));

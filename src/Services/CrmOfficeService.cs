@@ -58,10 +58,10 @@ namespace TELRATEC.Application.Services
                 // Match relies on the mapped CrmOfficeId equalling the agency id converted to
                 // UInt32; a non-numeric id throws here.
                 var agency = apimoAgencies.FirstOrDefault(x => Convert.ToUInt32(x.id) == item.CrmOfficeId);
-                // An agency whose country code is absent from Country.json yields null, and the
-                // next line then throws.
+                // An agency whose country code is absent from Country.json yields null, and its
+                // office is left without a country (id 0).
                 var id = resultCountry.FirstOrDefault(x => x.Code == agency.country);
-                item.CountryId = Convert.ToUInt64(id.CountryID);
+                item.CountryId = Convert.ToUInt64(id?.CountryID);
                 // Narrowing cast: country ids above int.MaxValue would wrap.
                 item.Country = await countryRepository.GetCountryById((int)item.CountryId);
                 item.CrmId = crmId;
