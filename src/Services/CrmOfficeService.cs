@@ -17,23 +17,23 @@ namespace TELRATEC.Application.Services
 {
     public class CrmOfficeService : ICrmOfficeService
     {
-        private readonly ICrmOfficeRepository representativeRepository;
+        private readonly ICrmOfficeRepository crmOfficeRepository;
         private readonly ICountryRepository countryRepository;
         private readonly IMapper imapper;
 
-        public CrmOfficeService(ICrmOfficeRepository representativeRepository, ICountryRepository countryRepository, IMapper imapper)
+        public CrmOfficeService(ICrmOfficeRepository crmOfficeRepository, ICountryRepository countryRepository, IMapper imapper)
         {
-            this.representativeRepository = representativeRepository;
+            this.crmOfficeRepository = crmOfficeRepository;
             this.countryRepository = countryRepository;
             this.imapper = imapper;
         }
         public async Task<IList<Crmoffice>> GetCrmoffices()
         {
-            return await representativeRepository.GetAllCrmoffices();
+            return await crmOfficeRepository.GetAllCrmoffices();
         }
         public async Task<IList<ulong>> GetCrmofficesIds()
         {
-            return (await representativeRepository.GetAllCrmoffices()).Select(x => x.CrmOfficeId).ToList();
+            return (await crmOfficeRepository.GetAllCrmoffices()).Select(x => x.CrmOfficeId).ToList();
         }
 
         /// <summary>
@@ -60,8 +60,8 @@ namespace TELRATEC.Application.Services
                 var agency = apimoAgencies.FirstOrDefault(x => Convert.ToUInt32(x.id) == item.CrmOfficeId);
                 // An agency whose country code is absent from Country.json yields null, and its
                 // office is left without a country (id 0).
-                var id = resultCountry.FirstOrDefault(x => x.Code == agency.country);
-                item.CountryId = Convert.ToUInt64(id?.CountryID);
+                var country = resultCountry.FirstOrDefault(x => x.Code == agency.country);
+                item.CountryId = Convert.ToUInt64(country?.CountryID);
                 // Narrowing cast: country ids above int.MaxValue would wrap.
                 item.Country = await countryRepository.GetCountryById((int)item.CountryId);
                 item.CrmId = crmId;
@@ -72,12 +72,12 @@ namespace TELRATEC.Application.Services
 
         public async Task<Crmoffice> GetCrmofficeById(int Id)
         {
-            return await representativeRepository.GetCrmofficeById(Id);
+            return await crmOfficeRepository.GetCrmofficeById(Id);
         }
 
         public async Task<ulong> AddCrmoffice(Crmoffice inputMdl)
         {
-            return await representativeRepository.AddCrmoffice(inputMdl);
+            return await crmOfficeRepository.AddCrmoffice(inputMdl);
         }
 
         public async Task UpdateCrmoffice(Crmoffice inputMdl)
@@ -85,12 +85,12 @@ namespace TELRATEC.Application.Services
             // Stamped in UTC here, so callers need not set it.
             inputMdl.UpdateDateTime = DateTime.UtcNow;
 
-            await representativeRepository.UpdateAsync(inputMdl, inputMdl.CrmOfficeId, false);
+            await crmOfficeRepository.UpdateAsync(inputMdl, inputMdl.CrmOfficeId, false);
         }
         
         public async Task DeleteCrmoffice(int Id)
         {
-            await representativeRepository.DeleteCrmoffice(Id);
+            await crmOfficeRepository.DeleteCrmoffice(Id);
         }
         private static string GetApplicationRoot()
         {
