@@ -38,7 +38,7 @@ namespace TELRATEC.Application.Services
         private readonly IDisplayStatusRepository displayStatusRepository;
         private readonly IEstatePictureRepository estatePictureRepository;
 
-        public EstateService(IEstateRepository estateRepository, IMapper Imapper, 
+        public EstateService(IEstateRepository estateRepository, IMapper imapper, 
             ISubcategorylanguageRepository subcategorylanguageRepository,
             IRegionlanguageRepository regionlanguageRepository, IRegionRepository regionRepository,
             ICityRepository cityRepository, ICitylanguageRepository citylanguageRepository,
@@ -48,7 +48,7 @@ namespace TELRATEC.Application.Services
             IDisplayStatusRepository displayStatusRepository, IEstatePictureRepository estatePictureRepository)
         {
             this.estateRepository = estateRepository;
-            imapper = Imapper;
+            this.imapper = imapper;
             this.subcategorylanguageRepository = subcategorylanguageRepository;
             this.regionlanguageRepository = regionlanguageRepository;
             this.regionRepository = regionRepository;
@@ -75,21 +75,21 @@ namespace TELRATEC.Application.Services
             var applicationRoot = GetApplicationRoot();
             // Both lookup files are read from the Storage folder under the application root on
             // every call, and a missing file throws before any listing is processed.
-            var locationDirectory = Path.Combine(applicationRoot, "Storage", "Country.json");
+            var countryPath = Path.Combine(applicationRoot, "Storage", "Country.json");
 
             string countryjson = "";
             var resultCountry = new List<CountryVm>();
-            using (StreamReader sr = new StreamReader(locationDirectory))
+            using (StreamReader sr = new StreamReader(countryPath))
             {
                 countryjson = sr.ReadToEnd();
                 resultCountry = JsonConvert.DeserializeObject<List<CountryVm>>(countryjson);
             }
 
-            var locationDirectory1 = Path.Combine(applicationRoot, "Storage", "ApimoSubtype.json");
+            var subtypePath = Path.Combine(applicationRoot, "Storage", "ApimoSubtype.json");
 
             string subtypejson = "";
             var resultSubtype = new List<SubType_SubCategory>();
-            using (StreamReader sr = new StreamReader(locationDirectory1))
+            using (StreamReader sr = new StreamReader(subtypePath))
             {
                 subtypejson = sr.ReadToEnd();
                 resultSubtype = JsonConvert.DeserializeObject<List<SubType_SubCategory>>(subtypejson);
@@ -110,7 +110,7 @@ namespace TELRATEC.Application.Services
                     // follows the awaits below. Writes enlisted in it are rolled back when
                     // Complete is not reached, so a listing that throws midway leaves none of its
                     // enlisted rows behind.
-                    using (var scoop = new TransactionScope(TransactionScopeOption.Required, transactionOption, TransactionScopeAsyncFlowOption.Enabled))
+                    using (var scope = new TransactionScope(TransactionScopeOption.Required, transactionOption, TransactionScopeAsyncFlowOption.Enabled))
                     {
                         var estate = new Estate();
 
@@ -186,8 +186,8 @@ namespace TELRATEC.Application.Services
                                 // The condition must parse as a 16-bit integer; otherwise Convert
                                 // throws and the listing fails. The state is looked up through its
                                 // fr-BE language row.
-                                var stateId = await this.statelanguageRepository.GetStatelanguageByStateId(System.Convert.ToInt16(p.condition), "fr-BE");
-                                estate.StateId = stateId.StateId;
+                                var statelanguage = await this.statelanguageRepository.GetStatelanguageByStateId(System.Convert.ToInt16(p.condition), "fr-BE");
+                                estate.StateId = statelanguage.StateId;
                             }
 
                             // A null facades value keeps Fronts null, while any other value must
@@ -207,12 +207,12 @@ namespace TELRATEC.Application.Services
 
                                 if (regionitem == null)
                                 {
-                                    var regitem = await this.regionRepository.AddRegion(estate.CrmOfficeId);
+                                    var regionId = await this.regionRepository.AddRegion(estate.CrmOfficeId);
                                     await this.regionlanguageRepository.AddRegionlanguage(new Regionlanguage()
                                     {
                                         LanguageId = "fr-BE",
                                         Name = p.region.name,
-                                        RegionId = regitem
+                                        RegionId = regionId
                                     });
 
                                     regionitem = await this.regionlanguageRepository.GetRegionlanguageByName(p.region.name, "fr-BE");
@@ -252,15 +252,15 @@ namespace TELRATEC.Application.Services
                             {
                                 foreach (var pictitem in p.pictures)
                                 {
-                                    var picitem1 = new Picture();
+                                    var picture = new Picture();
 
-                                    picitem1.CrmOfficeId = estate.CrmOfficeId;
-                                    picitem1.Url = pictitem.url;
-                                    picitem1.Order = pictitem.rank;
+                                    picture.CrmOfficeId = estate.CrmOfficeId;
+                                    picture.Url = pictitem.url;
+                                    picture.Order = pictitem.rank;
 
-                                    var picitem = await this.pictureRepository.AddPicture(picitem1);
+                                    var pictureId = await this.pictureRepository.AddPicture(picture);
 
-                                    await this.estatePictureRepository.AddEstatepicture(estate.EstateId, picitem);
+                                    await this.estatePictureRepository.AddEstatepicture(estate.EstateId, pictureId);
                                 }
                             }
 
@@ -344,7 +344,7 @@ namespace TELRATEC.Application.Services
                             result.Data.Add(await this.estateRepository.GetEstateById(estate.EstateId));
                             // Complete is the last step. Anything throwing before it leaves the
                             // scope to roll back on dispose.
-                            scoop.Complete();
+                            scope.Complete();
 						
                         }
                         catch (Exception ex)
@@ -379,22 +379,22 @@ namespace TELRATEC.Application.Services
             var result = new OperationResult<IList<Estate>>();
             var applicationRoot = GetApplicationRoot();
 
-            var locationDirectory1 = Path.Combine(applicationRoot, "Storage", "ApimoSubtype.json");
+            var subtypePath = Path.Combine(applicationRoot, "Storage", "ApimoSubtype.json");
 
             string subtypejson = "";
             var resultSubtype = new List<SubType_SubCategory>();
-            using (StreamReader sr = new StreamReader(locationDirectory1))
+            using (StreamReader sr = new StreamReader(subtypePath))
             {
                 subtypejson = sr.ReadToEnd();
                 resultSubtype = JsonConvert.DeserializeObject<List<SubType_SubCategory>>(subtypejson);
             }
 
 
-            var locationDirectory = Path.Combine(applicationRoot, "Storage", "Country.json");
+            var countryPath = Path.Combine(applicationRoot, "Storage", "Country.json");
 
             string countryjson = "";
             var resultCountry = new List<CountryVm>();
-            using (StreamReader sr = new StreamReader(locationDirectory))
+            using (StreamReader sr = new StreamReader(countryPath))
             {
                 countryjson = sr.ReadToEnd();
                 resultCountry = JsonConvert.DeserializeObject<List<CountryVm>>(countryjson);
@@ -409,7 +409,7 @@ namespace TELRATEC.Application.Services
                 transactionOption.IsolationLevel = IsolationLevel.ReadUncommitted;
                 // One scope per listing, as in the create path. The estate is loaded before the
                 // scope opens, so that read is not part of it.
-                using (var scoop = new TransactionScope(TransactionScopeOption.Required, transactionOption, TransactionScopeAsyncFlowOption.Enabled))
+                using (var scope = new TransactionScope(TransactionScopeOption.Required, transactionOption, TransactionScopeAsyncFlowOption.Enabled))
                 {
 
                     try
@@ -465,8 +465,8 @@ namespace TELRATEC.Application.Services
 
                         if (!string.IsNullOrEmpty(p.condition))
                         {
-                            var stateId = await this.statelanguageRepository.GetStatelanguageByStateId(System.Convert.ToInt16(p.condition), "fr-BE");
-                            estate.StateId = stateId.StateId;
+                            var statelanguage = await this.statelanguageRepository.GetStatelanguageByStateId(System.Convert.ToInt16(p.condition), "fr-BE");
+                            estate.StateId = statelanguage.StateId;
                         }
 
                         estate.Fronts = p.facades == null ? (int?)null : System.Convert.ToInt32(p.facades);
@@ -480,12 +480,12 @@ namespace TELRATEC.Application.Services
 
                             if (regionitem == null)
                             {
-                                var regitem = await this.regionRepository.AddRegion(estate.CrmOfficeId);
+                                var regionId = await this.regionRepository.AddRegion(estate.CrmOfficeId);
                                 await this.regionlanguageRepository.AddRegionlanguage(new Regionlanguage()
                                 {
                                     LanguageId = "fr-BE",
                                     Name = p.region.name,
-                                    RegionId = regitem
+                                    RegionId = regionId
                                 });
 
                                 regionitem = await this.regionlanguageRepository.GetRegionlanguageByName(p.region.name, "fr-BE");
@@ -537,15 +537,15 @@ namespace TELRATEC.Application.Services
                         {
                             foreach (var pictitem in p.pictures)
                             {
-                                var picitem1 = new Picture();
+                                var picture = new Picture();
 
-                                picitem1.CrmOfficeId = estate.CrmOfficeId;
-                                picitem1.Url = pictitem.url;
-                                picitem1.Order = pictitem.rank;
+                                picture.CrmOfficeId = estate.CrmOfficeId;
+                                picture.Url = pictitem.url;
+                                picture.Order = pictitem.rank;
 
-                                var picitem = await this.pictureRepository.AddPicture(picitem1);
+                                var pictureId = await this.pictureRepository.AddPicture(picture);
 
-                                await this.estatePictureRepository.AddEstatepicture(estate.EstateId, picitem);
+                                await this.estatePictureRepository.AddEstatepicture(estate.EstateId, pictureId);
                             }
                         }
 
@@ -701,7 +701,7 @@ namespace TELRATEC.Application.Services
                         }
 
                         result.Data.Add(await this.estateRepository.GetEstateById(estate.EstateId));
-                        scoop.Complete();
+                        scope.Complete();
 
                     }
                     catch (Exception e)
