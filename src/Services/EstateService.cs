@@ -176,8 +176,7 @@ namespace TELRATEC.Application.Services
                             // or a missing flag leaves it null instead of defaulting either way.
                             estate.DisplayPrice = p.price == null ? (bool?)null : p.price.hide == null ? (bool?)null : !(p.price.hide);
                             // A missing price or a missing sold value both give a null SoldPrice.
-                            var temp0 = p.price == null ? (double?)null : p.price.sold == null ? (double?)null : System.Convert.ToDouble(p.price.sold);
-                            estate.SoldPrice = temp0;
+                            estate.SoldPrice = p.price == null ? (double?)null : p.price.sold == null ? (double?)null : System.Convert.ToDouble(p.price.sold);
                             estate.Floor = p.floor.value;
                             estate.Stages = p.floor.levels;
 
@@ -268,13 +267,13 @@ namespace TELRATEC.Application.Services
                             {
                                 // Longitude and latitude are stored as text under details 99 and
                                 // 100, and only when non-empty.
-                                var subdetailvalueId = await this.subdetailvalueRepository.AddSubdetailvalue(estate.EstateId, System.Convert.ToUInt32(99));
+                                var subdetailvalueId = await this.subdetailvalueRepository.AddSubdetailvalue(estate.EstateId, 99);
                                 await this.subdetailvaluelanguageRepository.AddSubdetailvaluelanguage(p.longitude, subdetailvalueId);
                             }
 
                             if (string.IsNullOrEmpty(p.latitude) == false)
                             {
-                                var subdetailvalueId = await this.subdetailvalueRepository.AddSubdetailvalue(estate.EstateId, System.Convert.ToUInt32(100));
+                                var subdetailvalueId = await this.subdetailvalueRepository.AddSubdetailvalue(estate.EstateId, 100);
                                 await this.subdetailvaluelanguageRepository.AddSubdetailvaluelanguage(p.latitude, subdetailvalueId);
                             }
 
@@ -299,7 +298,7 @@ namespace TELRATEC.Application.Services
                                 // value. A non-numeric code throws and fails the listing.
                                 var subdetailid = System.Convert.ToUInt32(p.water.hot_device) + 1000;
 
-                                var subdetailvalueId = await this.subdetailvalueRepository.AddSubdetailvalue(estate.EstateId, System.Convert.ToUInt32(subdetailid));
+                                var subdetailvalueId = await this.subdetailvalueRepository.AddSubdetailvalue(estate.EstateId, subdetailid);
                                 await this.subdetailvaluelanguageRepository.AddSubdetailvaluelanguage(p.water.hot_device, subdetailvalueId);
                             }
 
@@ -567,7 +566,7 @@ namespace TELRATEC.Application.Services
                             }
                             else
                             {
-                                var subdetailvalueId = await this.subdetailvalueRepository.AddSubdetailvalue(estate.EstateId, System.Convert.ToUInt32(99));
+                                var subdetailvalueId = await this.subdetailvalueRepository.AddSubdetailvalue(estate.EstateId, 99);
                                 await this.subdetailvaluelanguageRepository.AddSubdetailvaluelanguage(p.longitude, subdetailvalueId);
                             }
                         }
@@ -584,7 +583,7 @@ namespace TELRATEC.Application.Services
                             }
                             else
                             {
-                                var subdetailvalueId = await this.subdetailvalueRepository.AddSubdetailvalue(estate.EstateId, System.Convert.ToUInt32(100));
+                                var subdetailvalueId = await this.subdetailvalueRepository.AddSubdetailvalue(estate.EstateId, 100);
                                 await this.subdetailvaluelanguageRepository.AddSubdetailvaluelanguage(p.latitude, subdetailvalueId);
                             }
 
@@ -641,7 +640,7 @@ namespace TELRATEC.Application.Services
                             }
                             else
                             {
-                                var subdetailvalueId = await this.subdetailvalueRepository.AddSubdetailvalue(estate.EstateId, System.Convert.ToUInt32(subdetailid));
+                                var subdetailvalueId = await this.subdetailvalueRepository.AddSubdetailvalue(estate.EstateId, subdetailid);
                                 await this.subdetailvaluelanguageRepository.AddSubdetailvaluelanguage(p.water.hot_device, subdetailvalueId);
                             }
                         }
