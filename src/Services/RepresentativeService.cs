@@ -6,7 +6,6 @@ using TELRATEC.Application.Contracts;
 using TELRATEC.Application.Models;
 using TELRATEC.Core.Entities;
 using TELRATEC.Core.Contracts;
-using System.Security.Cryptography;
 using System;
 using TELRATEC.ExternalAPI.APIMO.Models;
 
